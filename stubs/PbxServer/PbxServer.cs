@@ -35,6 +35,11 @@ namespace Talsavik.PBX.ProfileActivator.Framework.Stubs
             /// Index of the active profile; -1 is the default schedule.
             /// </summary>
             public int ActiveIndex = -1;
+
+            /// <summary>
+            /// What is active now: the active profile's name, or the default schedule.
+            /// </summary>
+            public string Handling => ActiveIndex == -1 ? "Default schedule" : Profiles[ActiveIndex].Name;
         }
 
         public class Site
@@ -115,7 +120,7 @@ namespace Talsavik.PBX.ProfileActivator.Framework.Stubs
             }
             if (method == "GetDIDsSummary")
             {
-                return (200, JsonSerializer.Serialize(site.Dids.Select(d => new { d.Id, d.Name, d.Label, Handling = d.ActiveIndex == -1 ? "Default schedule" : d.Profiles[d.ActiveIndex].Name })));
+                return (200, JsonSerializer.Serialize(site.Dids.Select(d => new { d.Id, d.Name, d.Label, d.Handling })));
             }
             var dids = site.Dids.Where(d => d.Name == didName || (didName == "*" && method == "GetDIDProfiles")).ToList();
             if (dids.Count == 0)
@@ -141,9 +146,8 @@ namespace Talsavik.PBX.ProfileActivator.Framework.Stubs
                 return (404, $"[Unknown profile for did '{didName}']");
             }
             did.ActiveIndex = index;
-            var handling = index == -1 ? "Default schedule" : did.Profiles[index].Name;
-            Console.WriteLine($"{site.LANStaticIP}: did '{did.Name}' now follows '{handling}'");
-            return (200, $"[{did.Name}: {handling}]");
+            Console.WriteLine($"{site.LANStaticIP}: did '{did.Name}' now follows '{did.Handling}'");
+            return (200, $"[{did.Name}: {did.Handling}]");
         }
     }
 }
