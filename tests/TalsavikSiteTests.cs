@@ -15,7 +15,7 @@ namespace Talsavik.PBX.ProfileActivator.Framework.Tests
         public void SynchronizeProfilesKeepsKnownProfilesDropsStaleOnesAndFollowsTheServer()
         {
             var reception = new Guid("8d0e4f21-6a2b-4c3d-8e4f-1a2b3c4d5e01");
-            var kept = new TalsavikProfile { Server = PbxServerFixture.Harbour, DidId = reception, ProfileId = new Guid("c1a2b3d4-0002-4e5f-8a9b-0c1d2e3f4a02"), Number = "201", Name = "Old name", Buttons = "Evening" };
+            var kept = new TalsavikProfile { Server = "harbour.vpn.talsavik.example", DidId = reception, ProfileId = new Guid("c1a2b3d4-0002-4e5f-8a9b-0c1d2e3f4a02"), Number = "201", Name = "Old name", Buttons = "Evening" };
             var stale = new TalsavikProfile { Server = PbxServerFixture.Harbour, DidId = reception, ProfileId = Guid.NewGuid(), Number = "201", Name = "Gone" };
             var site = new TalsavikSite { Dns = "harbour", Ip = PbxServerFixture.Harbour };
             site.Profiles.AddRange(new[] { stale, kept });
@@ -27,6 +27,7 @@ namespace Talsavik.PBX.ProfileActivator.Framework.Tests
             Assert.Same(kept, site.Profiles[1]);
             Assert.Equal("Evening", kept.Buttons);
             Assert.Equal(PbxServerFixture.Harbour, site.Profiles[0].Server);
+            Assert.Equal(PbxServerFixture.Harbour, kept.Server);
 
             var synchronized = site.Profiles.ToArray();
             site.Ip = PbxServerFixture.Nowhere;

@@ -89,9 +89,10 @@ namespace Talsavik.PBX.ProfileActivator.Framework.Models
                 }
                 else
                 {
-                    // The existing object is kept and only Name and Number are refreshed, so other
-                    // state on it survives the reload.
+                    // The existing object is kept and only Server, Name and Number are refreshed, so
+                    // other state on it survives the reload.
                     notLoadedProfiles.Remove(existingProfile);
+                    existingProfile.Server = profile.Server;
                     existingProfile.Name = profile.Name;
                     existingProfile.Number = profile.Number;
                 }
