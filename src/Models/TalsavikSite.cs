@@ -111,21 +111,21 @@ namespace Talsavik.PBX.ProfileActivator.Framework.Models
 
         public void PrepareProfiles()
         {
-            string previousProfile = null;
+            string previousNumber = null;
             int usePlanningColorIndex = 1;
             Color[] colors = new Color[] { Color.LightGray, Color.DarkGray};
             var firstRecord = true;
             // Loop through all profiles and fill some properties
             foreach (var profile in Profiles)
             {
-                if (profile.Number != previousProfile)
+                if (profile.Number != previousNumber)
                 {
                     // The index starts at 1, so the first group gets (1 + 1) % 2 = 0, LightGray,
                     // and the groups then alternate with DarkGray. A group is a run of adjacent
                     // profiles with the same Number, so a Number that shows up again later starts
                     // a new group.
                     usePlanningColorIndex = (usePlanningColorIndex + 1) % 2;
-                    previousProfile = profile.Number;
+                    previousNumber = profile.Number;
                     firstRecord = true;
                 }
                 else
